@@ -143,8 +143,8 @@ public class CartMovement : MonoBehaviour {
         float percentToNextKey = 1 - (distanceToKey / _pathLength);
         _cart.transform.rotation = Quaternion.Lerp(_originalCartRot, _nextKey.transform.rotation, percentToNextKey);
 
-        // The arrival margin grows with frame time, so fast frames don't overshoot a key.
-        if (distanceToKey < 0.05 + Time.deltaTime)
+        // The arrival margin is one frame's step, so the cart can't pass a key without reaching it.
+        if (distanceToKey < 0.05 + CartSpeed * Time.deltaTime)
         {
             _keyIndex++;
            

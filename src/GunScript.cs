@@ -56,13 +56,12 @@ public class GunScript : MonoBehaviour
             }
 
             Transform camTransform = Camera.main.transform;
-            // This moves the main camera itself one unit along world X every shot, not a copy of
-            // its position.
-            camTransform.transform.position += new Vector3(1f, 0f, 0f);
+            // The bullet starts one unit along world X beside the camera.
+            Vector3 bulletStart = camTransform.position + new Vector3(1f, 0f, 0f);
             
             //Creates the bullet GAMEOBJECT
             GameObject bullet = (GameObject)Instantiate(
-                BulletObject, camTransform.position, camTransform.rotation);
+                BulletObject, bulletStart, camTransform.rotation);
 
             //Changes the force of said bullet
             bullet.GetComponent<Rigidbody>().AddForce(ray.direction * 12, ForceMode.Impulse);

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public enum TrackDirection { Forward, Left, Right, SlightLeft, SlightRight}
+public enum TrackDirection { Forward, Left, Right, SlightLeft, SlightRight, Either}
 
 /// <summary>
 /// Data-only list of track points and the turn direction for one track piece.
