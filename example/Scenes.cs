@@ -48,7 +48,7 @@ public static class Scenes
 
     /// <summary>
     /// The cart climbs, falls and waits at key 2 (z = -20) for the kills; the enemies come from
-    /// 20 units ahead; the gems lie in a throw's path, at 0, 15 and -15 degrees; the ground is a
+    /// 30 units ahead; the gems lie in a throw's path, at 0, 15 and -15 degrees; the ground is a
     /// large sphere whose top is at y = -1.
     /// </summary>
     static void Mine()
@@ -56,8 +56,8 @@ public static class Scenes
         GameObject cam = Common(new Vector3(0, 1, 0));
         SpawnManager spawner = Make("SpawnManager").AddComponent<SpawnManager>();
         spawner.MaxAmountAlive = 2;
-        spawner.MinSpawningTime = 60;
-        spawner.MaxSpawningTime = 180;
+        spawner.MinSpawningTime = 120;
+        spawner.MaxSpawningTime = 300;
         spawner.KillsToNextWave = 3;
 
         GameObject cartObject = Make("Cart", "Player", Vector3.zero);
@@ -84,7 +84,7 @@ public static class Scenes
         bigEnemy.GetComponent<Enemy>().MaxHealth = 200;
         foreach (float x in new[] { 0f, 2f, -2f })
         {
-            SpawnPoint point = Make("SpawnPoint", "Untagged", new Vector3(x, 0, -40 - Math.Abs(x))).AddComponent<SpawnPoint>();
+            SpawnPoint point = Make("SpawnPoint", "Untagged", new Vector3(x, 0, -50 - Math.Abs(x))).AddComponent<SpawnPoint>();
             point.Enemy = enemy;
             point.BigEnemy = bigEnemy;
         }

@@ -58,6 +58,7 @@ namespace UnityEngine
             {
                 Collider c = body.GetComponent<Collider>();
                 if (c == null) continue;
+                Vector3 moving = body.velocity;
                 foreach (Collider other in colliders)
                 {
                     Vector3 apart = c.transform.position - other.transform.position;
@@ -69,7 +70,7 @@ namespace UnityEngine
                     bool trigger = c.isTrigger || other.isTrigger;
                     Rigidbody otherBody = other.GetComponent<Rigidbody>();
                     if (!touching.Contains((c, other)))
-                        Touch(c, other, trigger, body.velocity - (otherBody != null ? otherBody.velocity : Vector3.zero));
+                        Touch(c, other, trigger, moving - (otherBody != null ? otherBody.velocity : Vector3.zero));
                     if (otherBody == null && !trigger && depth > 0)
                     {
                         // A collider without a rigidbody stands still: the body stops against it.

@@ -155,7 +155,7 @@ public class JobTests
             Play("wait 0.01");
             frames++;
             if (seen.Count == 0 && Enemies.Length > 0)
-                Assert.InRange(frames, 60, 181);
+                Assert.InRange(frames, SpawnManager.Manager.MinSpawningTime, SpawnManager.Manager.MaxSpawningTime);
             Assert.InRange(Enemies.Length, 0, 2);
             seen.UnionWith(Enemies);
             foreach (Enemy enemy in Enemies.Where(e => Vector3.Distance(e.transform.position, View) <= e.AttackRange))
