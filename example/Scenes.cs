@@ -30,8 +30,9 @@ public static class Scenes
     }
 
     /// <summary>
-    /// Gun, pickaxe and dynamite at 0, 20 and 40 degrees to the right; a throw 30 degrees to the
-    /// left (drag -9000 0) lands in the continue trigger.
+    /// Gun, pickaxe and dynamite at 20, 40 and 60 degrees to the right (every press throws or
+    /// buys, so the start view is kept clear); a throw 30 degrees to the left (drag -9000 0)
+    /// enters the continue trigger.
     /// </summary>
     static void Shop()
     {
@@ -40,7 +41,7 @@ public static class Scenes
         Cart(Make("ItemInCart", "Untagged", new Vector3(0.5f, -0.5f, -1)));
         string[] tags = { "Gun", "PickAxe", "Dynamite" };
         for (int i = 0; i < tags.Length; i++)
-            Make(tags[i] + "Item", tags[i], Ahead(20 * i, 6, 0), 0.8f).AddComponent<ShopItem>().WeaponIndex = i;
+            Make(tags[i] + "Item", tags[i], Ahead(20 + 20 * i, 6, 0), 0.8f).AddComponent<ShopItem>().WeaponIndex = i;
         GameObject button = Make("ContinueButton", "Untagged", Ahead(-30, 8.5f, -0.6f), 1.5f);
         button.GetComponent<Collider>().isTrigger = true;
         button.AddComponent<ShopContinueButton>();

@@ -5,17 +5,17 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Impulse }
+    public enum ForceMode { Impulse }
 
     public class Rigidbody : Component
     {
         public float mass = 1;
         public Vector3 velocity;
 
-        /// <summary>An impulse adds force/mass to the velocity; other modes act over one frame.</summary>
+        /// <summary>An impulse adds force/mass to the velocity.</summary>
         public void AddForce(Vector3 force, ForceMode mode)
         {
-            velocity += force / mass * (mode == ForceMode.Impulse ? 1 : Time.deltaTime);
+            velocity += force / mass;
         }
     }
 

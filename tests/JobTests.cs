@@ -87,7 +87,7 @@ public class JobTests
         Program.Start(1);
         GameControl.Control.Money = 15;
         GemCollection.Instance.AddCurrency(15);
-        Play("click");
+        Play("drag 6000 0", "wait 2", "click");
         Assert.Equal(15, GemCollection.Instance.CurrentCurrency);
         Assert.Equal(4, GameControl.Control.CurrentWeapon);
         Assert.NotNull(GameObject.FindGameObjectWithTag("Gun"));
@@ -276,7 +276,7 @@ public class JobTests
         Program.Start(1);
         GameControl.Control.Money = 20;
         GemCollection.Instance.AddCurrency(20);
-        Play("click", "drag -9000 0", "wait 2", "click", "wait 2");
+        Play("drag 6000 0", "wait 2", "click", "drag -15000 0", "wait 2", "click", "wait 2");
         Assert.Equal("Mine", Scene);
         Assert.Same(ItemInCart.Instance.Weapons[0], Find<Thrower>().ThrowObject);
         Assert.True(ItemInCart.Instance.Gun.activeSelf);
