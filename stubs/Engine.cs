@@ -23,7 +23,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<KeyValuePair<MonoBehaviour, IEnumerator>> coroutines = new List<KeyValuePair<MonoBehaviour, IEnumerator>>();
         static readonly List<KeyValuePair<Object, int>> doomed = new List<KeyValuePair<Object, int>>();
-        internal static int frame;
+        static int frame;
         internal static string activeScene = "";
         static int pendingLoad = -1;
         internal static AsyncOperation pendingAsync;
