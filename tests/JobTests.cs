@@ -346,7 +346,7 @@ public class JobTests
             Play("wait 1");
             AssertNear(gyroView, Camera.main.transform.forward, 0.05f);
             Play("drag 9000 0", "wait 3");
-            Assert.True(Vector3.Distance(gyroView, Camera.main.transform.forward) > 0.3f, gyroView + " " + Camera.main.transform.forward + Camera.main.transform.rotation.eulerAngles);
+            Assert.True(Vector3.Distance(gyroView, Camera.main.transform.forward) > 0.3f);
             GyroCam.Instance.SetGyroInput();
             Play("wait 1.1");
             Assert.False(GyroCam.Instance.ManualInput);
