@@ -24,7 +24,7 @@ public static class Scenes
     static void Menu()
     {
         GameObject cam = Common(Vector3.zero);
-        cam.AddComponent<GunScript>().BulletObject = Prefab(Body(Make("Bullet", "Untagged", Vector3.zero, 0.1f)));
+        cam.AddComponent<GunScript>().BulletObject = Bullet();
         Make("PlayButton", "Untagged", Ahead(0, 5, 0), 2).AddComponent<PlayButton>();
         Make("QuitButton", "Untagged", Ahead(40, 5, 0), 2).AddComponent<QuitButton>();
     }
@@ -74,7 +74,7 @@ public static class Scenes
         GameObject holder = Make("ItemInCart", "Untagged", new Vector3(0.5f, 0.5f, -1));
         holder.transform.parent = cartObject.transform;
         ItemInCart items = Cart(holder);
-        items.Gun.AddComponent<GunScript>().BulletObject = Prefab(Body(Make("Bullet", "Untagged", Vector3.zero, 0.1f)));
+        items.Gun.AddComponent<GunScript>().BulletObject = Bullet();
 
         GameObject hud = Make("HUD");
         hud.AddComponent<Text>();
@@ -150,6 +150,11 @@ public static class Scenes
         explosion.ExplodingParticle = Prefab(Make("Explosion")).AddComponent<ParticleSystem>();
         items.Weapons = new List<GameObject> { Thrown("ThrownGun"), Thrown("ThrownPickAxe"), dynamite };
         return items;
+    }
+
+    static GameObject Bullet()
+    {
+        return Prefab(Body(Make("Bullet", "Untagged", Vector3.zero, 0.1f)));
     }
 
     static GameObject Thrown(string name)
