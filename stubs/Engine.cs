@@ -60,8 +60,7 @@ namespace UnityEngine
         /// </summary>
         public static void Step()
         {
-            foreach (GameObject go in Live().ToArray())
-                Wake(go);
+            WakeAll();
             MonoBehaviour[] scripts = Scripts().ToArray();
             foreach (MonoBehaviour b in scripts.Where(b => !b.started))
             {
@@ -96,8 +95,7 @@ namespace UnityEngine
             pendingLoad = -1;
             activeScene = scene.Key;
             scene.Value();
-            foreach (GameObject go in objects.Where(go => go.transform.parent == null).ToArray())
-                Wake(go);
+            WakeAll();
             if (pendingAsync != null) pendingAsync.isDone = true;
             pendingAsync = null;
         }
@@ -116,6 +114,12 @@ namespace UnityEngine
         static IEnumerable<MonoBehaviour> Scripts()
         {
             return Live().SelectMany(go => go.components.OfType<MonoBehaviour>());
+        }
+
+        static void WakeAll()
+        {
+            foreach (GameObject go in objects.Where(go => go.transform.parent == null).ToArray())
+                Wake(go);
         }
 
         /// <summary>Awake, once, for every script of an active hierarchy in play.</summary>
