@@ -148,8 +148,8 @@ public class CartMovement : MonoBehaviour {
         {
             _keyIndex++;
            
-            // The last key ends the ride: its index plus one would go past the array.
-            if (_keyIndex < CartPath.Length - 1)
+            // Reaching the last key ends the ride.
+            if (_keyIndex < CartPath.Length)
             {
                 CalculateForNextKey();
                 
@@ -176,7 +176,8 @@ public class CartMovement : MonoBehaviour {
         _prevKey = _nextKey;
 		// The new target is CartPath[_keyIndex], not _keyIndex+1.
 		_nextKey = CartPath[_keyIndex];
-        _scndKey = CartPath[_keyIndex + 1];
+        // The last key has no key after it.
+        _scndKey = _keyIndex + 1 < CartPath.Length ? CartPath[_keyIndex + 1] : null;
 
 		_pathLength = Vector3.Distance(_prevKey.transform.position, _nextKey.transform.position);
 

@@ -142,6 +142,8 @@ public class JobTests
             Play("wait 0.01");
         Assert.True(cart.CartFinished());
         AssertNear(cart.CartPath[3].transform.position, cart.transform.position, 0.3f);
+        Play("wait 2");
+        AssertNear(cart.CartPath[4].transform.position, cart.transform.position, 0.3f);
     }
 
     [Fact]
