@@ -16,11 +16,14 @@ public class DynamiteExplodingScript : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Explodes on destroy, which includes Thrower's 3 s timeout. Damage hits every collider tagged
-    /// Enemy within Radius.
+    /// Explodes on destroy, which includes Thrower's 3 s timeout, but not when its scene is unloaded.
+    /// Damage hits every collider tagged Enemy within Radius.
     /// </summary>
     void OnDestroy()
     {
+        if (!gameObject.scene.isLoaded)
+            return;
+
         Collider[] hits = Physics.OverlapSphere(transform.position, Radius);
 
         for (int i = 0; i < hits.Length; i++)

@@ -25,6 +25,7 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, int>> doomed = new List<KeyValuePair<Object, int>>();
         static int frame;
         internal static string activeScene = "";
+        internal static bool unloading;
         static int pendingLoad = -1;
         internal static AsyncOperation pendingAsync;
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
@@ -88,8 +89,10 @@ namespace UnityEngine
         {
             if (pendingLoad < 0) return;
             if (BeforeLoad != null && objects.Count > 0) BeforeLoad();
+            unloading = true;
             foreach (GameObject go in objects.Where(go => !go.Root.kept && !go.Root.isPrefab && go.transform.parent == null).ToArray())
                 End(go);
+            unloading = false;
             objects.RemoveAll(go => go.destroyed);
             var scene = BuildList[pendingLoad];
             pendingLoad = -1;
@@ -250,6 +253,8 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name;
+        /// <summary>False while the scene is being replaced.</summary>
+        public bool isLoaded;
     }
 
     public static class SceneManager
@@ -263,7 +268,7 @@ namespace UnityEngine.SceneManagement
             return Engine.pendingAsync = Engine.pendingAsync ?? new AsyncOperation();
         }
 
-        public static Scene GetActiveScene() { return new Scene { name = Engine.activeScene }; }
+        public static Scene GetActiveScene() { return new Scene { name = Engine.activeScene, isLoaded = !Engine.unloading }; }
     }
 }
 

@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -113,6 +114,7 @@ namespace UnityEngine
         }
 
         public GameObject gameObject { get { return this; } }
+        public Scene scene { get { return SceneManager.GetActiveScene(); } }
         internal GameObject Root { get { return transform.parent == null ? this : transform.parent.gameObject.Root; } }
         public bool activeInHierarchy { get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
