@@ -92,10 +92,10 @@ public class GyroCam : MonoBehaviour {
 		Quaternion gyroRot;
 
 		if (Input.GetMouseButtonDown(0)) {
-			_prevInput = (Vector2)Input.mousePosition;
+			_prevInput = Input.mousePosition;
 		} 
 		else if (Input.GetMouseButton (0)) {
-			Vector2 newTouch = (Vector2)Input.mousePosition;
+			Vector2 newTouch = Input.mousePosition;
 			Vector2 delta = newTouch - _prevInput;
 
 			if (ManualInput)

@@ -48,8 +48,7 @@ public class SpawnPoint : MonoBehaviour {
             {
                 spawnObject = Enemy;
             }
-            GameObject spawn = (GameObject)Instantiate(
-                spawnObject.gameObject, transform.position, transform.rotation);
+            Instantiate(spawnObject.gameObject, transform.position, transform.rotation);
             // Cleared after one spawn so that each CanSpawn(true) yields a single enemy.
             _canSpawn = false;
         }
