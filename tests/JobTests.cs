@@ -62,7 +62,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J1_PlayShowsTheLoadingScreenAndLoadsTheShop()
+    public void PlayShowsTheLoadingScreenAndLoadsTheShop()
     {
         Program.Start();
         LoadingScreen loading = Find<LoadingScreen>();
@@ -72,7 +72,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J2_QuitEndsTheGame()
+    public void QuitEndsTheGame()
     {
         Program.Start();
         Face(40, 0);
@@ -82,7 +82,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_BuyingSpendsTheCostAndUnlocksTheWeapon_NotWithTooFewGems()
+    public void BuyingSpendsTheCostAndUnlocksTheWeapon_NotWithTooFewGems()
     {
         Program.Start(1);
         GameControl.Control.Money = 15;
@@ -105,7 +105,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_AThrowIntoTheContinueTriggerLoadsTheMine()
+    public void AThrowIntoTheContinueTriggerLoadsTheMine()
     {
         Program.Start(1);
         string output = Output("drag -9000 0", "wait 2", "click", "wait 2");
@@ -115,7 +115,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J5_TheCartRidesSpeedsUpAndDownPausesAndFinishes()
+    public void TheCartRidesSpeedsUpAndDownPausesAndFinishes()
     {
         Mine(0);
         GameControl.Control.WaveNumber = 4;
@@ -147,7 +147,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J6_AWaveSpawnsEnemiesUpToTheGoalThenReturnsToTheShop()
+    public void AWaveSpawnsEnemiesUpToTheGoalThenReturnsToTheShop()
     {
         Mine(2);
         var seen = new HashSet<Enemy>();
@@ -169,7 +169,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J7_AnEnemyWalksUpAttacksEachIntervalAndDiesOnce()
+    public void AnEnemyWalksUpAttacksEachIntervalAndDiesOnce()
     {
         Mine(1);
         PlayerInfo player = Camera.main.GetComponent<PlayerInfo>();
@@ -198,7 +198,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J8_TheGunHitsWhatIsInViewAndLeavesTheCameraWhereItWas()
+    public void TheGunHitsWhatIsInViewAndLeavesTheCameraWhereItWas()
     {
         Mine(0);
         GameControl.Control.IsWeaponUnlockedList[0] = true;
@@ -232,7 +232,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J9_ThrowsCollectGemsAndHurtEnemies_NothingWithoutAThrowObject()
+    public void ThrowsCollectGemsAndHurtEnemies_NothingWithoutAThrowObject()
     {
         Mine(0);
         Play("wait 3", "click", "wait 1", "drag 4500 0", "wait 2", "click", "wait 1");
@@ -256,7 +256,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_DynamiteExplodesAfterThreeSecondsOnEveryEnemyNearby()
+    public void DynamiteExplodesAfterThreeSecondsOnEveryEnemyNearby()
     {
         Mine(2);
         GameControl.Control.IsWeaponUnlockedList[2] = true;
@@ -273,7 +273,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_TheBoughtWeaponIsCarriedIntoTheMine()
+    public void TheBoughtWeaponIsCarriedIntoTheMine()
     {
         Program.Start(1);
         GameControl.Control.Money = 20;
@@ -286,7 +286,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_TheHudShowsMoneyHealthAndWave()
+    public void TheHudShowsMoneyHealthAndWave()
     {
         Program.Start(2);
         Play("wait 0.1");
@@ -297,7 +297,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J13_DeathLoadsTheMenu()
+    public void DeathLoadsTheMenu()
     {
         Program.Start(2);
         Play("wait 0.1");
@@ -307,7 +307,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J14_SaveAndLoadTheHighScore()
+    public void SaveAndLoadTheHighScore()
     {
         Application.persistentDataPath = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
         Program.Start();
@@ -323,7 +323,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J15_TheViewTurnsByDragOrFollowsTheGyro()
+    public void TheViewTurnsByDragOrFollowsTheGyro()
     {
         Program.Start(1);
         Assert.True(GyroCam.Instance.ManualInput);
@@ -368,7 +368,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J16_TheTrackChainsSixtyPiecesWithoutRepeatedTurns()
+    public void TheTrackChainsSixtyPiecesWithoutRepeatedTurns()
     {
         Program.Start(2);
         Play("wait 0.1");
@@ -386,7 +386,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J17_ATapInEitherLoadingSceneLoadsTheOther()
+    public void ATapInEitherLoadingSceneLoadsTheOther()
     {
         Engine.BuildList = new List<KeyValuePair<string, Action>>
         {
